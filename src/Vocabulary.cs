@@ -539,7 +539,7 @@ namespace MyVocabulary
                         if (!xElem.HasElements)
                             continue;
 
-                        CustomListViewItem lvItem = new CustomListViewItem();
+                        App_Code.CustomListViewItem lvItem = new App_Code.CustomListViewItem();
                         VocabularyWord tempWord = new VocabularyWord();
                         // The word object is attached before its fields are read. It is filled in
                         // place through the same reference.
@@ -673,7 +673,7 @@ namespace MyVocabulary
 
             // If the item is one of the selected items then the drop
             // can not proceed, so stop.
-            foreach (CustomListViewItem selectedItem in lvWords.SelectedItems)
+            foreach (App_Code.CustomListViewItem selectedItem in lvWords.SelectedItems)
                 if (selectedItem.Index == item.Index)
                 {
                     e.Effect = DragDropEffects.None;
@@ -718,12 +718,12 @@ namespace MyVocabulary
 
             System.Collections.ArrayList itemsToMove = new System.Collections.ArrayList(lvWords.SelectedItems.Count);
 
-            foreach (CustomListViewItem item in lvWords.SelectedItems)
+            foreach (App_Code.CustomListViewItem item in lvWords.SelectedItems)
             {
                 // The moved entries are clones because an item that already belongs to a ListView
                 // cannot be inserted into it a second time. The clone is given the original's
                 // AdditionalInfo so the moved row still holds its VocabularyWord.
-                CustomListViewItem clone = (CustomListViewItem)item.Clone();
+                App_Code.CustomListViewItem clone = (App_Code.CustomListViewItem)item.Clone();
                 clone.AdditionalInfo = item.AdditionalInfo;
                 itemsToMove.Add(clone);
             }
@@ -731,12 +731,12 @@ namespace MyVocabulary
             // Insert the items in the new place.
             for (int i = itemsToMove.Count - 1; i >= 0; i--)
             {
-                CustomListViewItem itemC = (CustomListViewItem)itemsToMove[i];
+                App_Code.CustomListViewItem itemC = (App_Code.CustomListViewItem)itemsToMove[i];
                 lvWords.Items.Insert(insertIndex, itemC);
             }
 
             // Remove the items from their original place.
-            foreach (CustomListViewItem item in lvWords.SelectedItems)
+            foreach (App_Code.CustomListViewItem item in lvWords.SelectedItems)
             {
                 lvWords.Items.Remove(item);
             }
@@ -761,7 +761,7 @@ namespace MyVocabulary
                 // then holds exactly the current list rows, in list order, so sorting and dragging
                 // carry over into the file.
                 root.Elements().Remove();
-                foreach (CustomListViewItem lvItem in lvWords.Items)
+                foreach (App_Code.CustomListViewItem lvItem in lvWords.Items)
                 {
                     VocabularyWord tempWord = (VocabularyWord)lvItem.AdditionalInfo["VocabularyWord"];
                     XElement vocabWord = new XElement("VocabularyWord");
@@ -818,7 +818,7 @@ namespace MyVocabulary
 
                         foreach (object obj in lvWords.Items)
                         {
-                            CustomListViewItem lvItem = (CustomListViewItem)obj;
+                            App_Code.CustomListViewItem lvItem = (App_Code.CustomListViewItem)obj;
                             VocabularyWord tempWord = (VocabularyWord)lvItem.AdditionalInfo["VocabularyWord"];
 
                             // The word cell spans one row for the word itself plus one for each
@@ -851,7 +851,7 @@ namespace MyVocabulary
                     {
                         foreach (object obj in lvWords.Items)
                         {
-                            CustomListViewItem lvItem = (CustomListViewItem)obj;
+                            App_Code.CustomListViewItem lvItem = (App_Code.CustomListViewItem)obj;
                             VocabularyWord tempWord = (VocabularyWord)lvItem.AdditionalInfo["VocabularyWord"];
                             swriter.WriteLine("{0} = {1}", tempWord.Word, tempWord.Translation);
                             if (!string.IsNullOrEmpty(tempWord.PartOfSpeech.Trim()))
@@ -929,7 +929,7 @@ namespace MyVocabulary
                 return;
             }
 
-            VocabularyWord tempWord = (VocabularyWord)((CustomListViewItem)lvWords.SelectedItems[0]).AdditionalInfo["VocabularyWord"];
+            VocabularyWord tempWord = (VocabularyWord)((App_Code.CustomListViewItem)lvWords.SelectedItems[0]).AdditionalInfo["VocabularyWord"];
             
             AddWord f = new AddWord(AddWord.AddWordWindowMode.Edit, new EventHandler(OnDataSaved), tempWord);
             f.ShowDialog();
@@ -950,7 +950,7 @@ namespace MyVocabulary
                 if (lvWords.SelectedItems.Count == 0)
                     return;
 
-                SaveData((CustomListViewItem)lvWords.SelectedItems[0], f);               
+                SaveData((App_Code.CustomListViewItem)lvWords.SelectedItems[0], f);               
 
                 // The visible columns are refreshed after the data, so the row shows the edited
                 // word and translation.
@@ -959,7 +959,7 @@ namespace MyVocabulary
             }
             else
             {
-                CustomListViewItem item = new CustomListViewItem(new string[] { f.VocabWord.Word, f.VocabWord.Translation });
+                App_Code.CustomListViewItem item = new App_Code.CustomListViewItem(new string[] { f.VocabWord.Word, f.VocabWord.Translation });
 
                 SaveData(item, f);
 
@@ -981,7 +981,7 @@ namespace MyVocabulary
             hasDataChanges = true;
         }
 
-        protected static void SaveData(CustomListViewItem item, AddWord form)
+        protected static void SaveData(App_Code.CustomListViewItem item, AddWord form)
         {
             // A new row has no word object yet, so one is created here.
             if (!item.AdditionalInfo.ContainsKey("VocabularyWord"))
@@ -1018,7 +1018,7 @@ namespace MyVocabulary
         private void btnTest_Click(object sender, EventArgs e)
         {
             List<VocabularyWord> words = new List<VocabularyWord>();
-            foreach (CustomListViewItem lvItem in lvWords.Items)
+            foreach (App_Code.CustomListViewItem lvItem in lvWords.Items)
                 words.Add((VocabularyWord)lvItem.AdditionalInfo["VocabularyWord"]);
 
             // The test receives the same VocabularyWord objects that the list rows hold.

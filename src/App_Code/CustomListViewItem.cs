@@ -13,5 +13,16 @@ namespace MyVocabulary.App_Code {
 			public CustomListViewItem() : base() { }
 			public CustomListViewItem(string text) : base(text) { }
 			public CustomListViewItem(string[] items) : base(items) { }
+
+			/// <summary>
+			/// A copy with the same columns; the caller hands over AdditionalInfo. ListViewItem.Clone
+			/// returns a plain ListViewItem under Mono.
+			/// </summary>
+			public override object Clone() {
+				string[] columns = new string[SubItems.Count];
+				for (int i = 0; i < columns.Length; i++)
+					columns[i] = SubItems[i].Text;
+				return new CustomListViewItem(columns);
+			}
 	}
 }
