@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -65,7 +66,7 @@ namespace MyVocabulary.Tests
             All(parent).OfType<Button>().First(b => b.Text == text).PerformClick();
         }
 
-        public static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        public static IEnumerable<Control> All(Control parent)
         {
             foreach (Control child in parent.Controls)
             {
