@@ -740,6 +740,8 @@ namespace MyVocabulary
             {
                 lvWords.Items.Remove(item);
             }
+
+            hasDataChanges = true;
         }
 
         private void btnSave_Click(object sender, EventArgs e)
@@ -804,10 +806,10 @@ namespace MyVocabulary
                 try
                 {
                     FileInfo file = new FileInfo(saveFileDialog1.FileName);
-                    FileStream fstream = file.Create();
+                    using FileStream fstream = file.Create();
                     // StreamWriter without an explicit encoding writes UTF-8, which matches the
                     // charset declared in the HTML head.
-                    StreamWriter swriter = new StreamWriter(fstream);
+                    using StreamWriter swriter = new StreamWriter(fstream);
 
                     // The extension check is case-sensitive. ".HTML" or any other extension
                     // produces the plain text format.
