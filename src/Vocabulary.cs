@@ -485,7 +485,7 @@ namespace MyVocabulary
             this.Name = "Vocabulary";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Test";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Test_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Vocabulary_FormClosing);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Vocabulary_KeyDown);
             this.tsMenu.ResumeLayout(false);
             this.tsMenu.PerformLayout();
@@ -1030,8 +1030,8 @@ namespace MyVocabulary
                 return;
             }
 
-            VocabularyTest tFrom = new VocabularyTest(words, FilePath);
-            tFrom.ShowDialog();
+            VocabularyTest testForm = new VocabularyTest(words, FilePath);
+            testForm.ShowDialog();
         }
 
         private void btnSort_Click(object sender, EventArgs e)
@@ -1151,7 +1151,7 @@ namespace MyVocabulary
             }
         }
 
-        private void Test_FormClosing(object sender, FormClosingEventArgs e)
+        private void Vocabulary_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Closing is cancelled only when there are unsaved changes and the user answers No.
             if (hasDataChanges
