@@ -731,8 +731,7 @@ namespace MyVocabulary
             // Insert the items in the new place.
             for (int i = itemsToMove.Count - 1; i >= 0; i--)
             {
-                App_Code.CustomListViewItem itemC = (App_Code.CustomListViewItem)itemsToMove[i];
-                lvWords.Items.Insert(insertIndex, itemC);
+                lvWords.Items.Insert(insertIndex, (ListViewItem)itemsToMove[i]);
             }
 
             // Remove the items from their original place.
@@ -818,9 +817,8 @@ namespace MyVocabulary
                         StringBuilder sb = new StringBuilder();
                         sb.AppendLine("<table class=\"tbl\">");
 
-                        foreach (object obj in lvWords.Items)
+                        foreach (App_Code.CustomListViewItem lvItem in lvWords.Items)
                         {
-                            App_Code.CustomListViewItem lvItem = (App_Code.CustomListViewItem)obj;
                             VocabularyWord tempWord = (VocabularyWord)lvItem.AdditionalInfo["VocabularyWord"];
 
                             // The word cell spans one row for the word itself plus one for each
@@ -851,9 +849,8 @@ namespace MyVocabulary
                     }
                     else
                     {
-                        foreach (object obj in lvWords.Items)
+                        foreach (App_Code.CustomListViewItem lvItem in lvWords.Items)
                         {
-                            App_Code.CustomListViewItem lvItem = (App_Code.CustomListViewItem)obj;
                             VocabularyWord tempWord = (VocabularyWord)lvItem.AdditionalInfo["VocabularyWord"];
                             swriter.WriteLine("{0} = {1}", tempWord.Word, tempWord.Translation);
                             if (!string.IsNullOrEmpty(tempWord.PartOfSpeech.Trim()))
